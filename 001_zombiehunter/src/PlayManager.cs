@@ -66,7 +66,7 @@ namespace zombiehunter
         // Update is called once per frame
         void Update()
         {
-            if (stage == Stages.READY)
+            if (stage == Stages.STAGE1)
             {
                 StageNum = 1;
 
@@ -164,7 +164,7 @@ namespace zombiehunter
 
 
             HpText.text = string.Format("HP : {0:N0}", HP);
-            if (stage == Stages.READY)
+            if (stage == Stages.STAGE1)
             {
                 // Kill-count stages show the remaining ZombieSpon; timed stages show TimerOnScreen
                 // with one decimal and count it down here.
@@ -206,7 +206,7 @@ namespace zombiehunter
 
             // Only one transition can fire per frame because of the else-if chain; each resets HP
             // to 100 and restarts the 2 s banner.
-            if (stage == Stages.READY && Respon.ZombieSpon <= 0)
+            if (stage == Stages.STAGE1 && Respon.ZombieSpon <= 0)
             {
                 StageNum = 2;
                 stage = Stages.STAGE2;

@@ -36,7 +36,7 @@ namespace zombiehunter
 
             ResponCoolTime = 0;
 
-            if (PlayManager.stage == Stages.READY)
+            if (PlayManager.stage == Stages.STAGE1)
             {
 
                 // Only the first stage gets its count here; later stages set ZombieSpon in
@@ -63,7 +63,7 @@ namespace zombiehunter
                     a = Random.Range(0, 4);
                     RandomPoint = Random.Range(0, 3);
 
-                    if (PlayManager.stage == Stages.READY)
+                    if (PlayManager.stage == Stages.STAGE1)
                     {
 
                         Instantiate(Zombies[a], ResponPoint1[RandomPoint].transform.position, Quaternion.identity);
@@ -135,7 +135,7 @@ namespace zombiehunter
                     
 
 
-                    if (PlayManager.stage == Stages.READY || PlayManager.stage == Stages.STAGE2)
+                    if (PlayManager.stage == Stages.STAGE1 || PlayManager.stage == Stages.STAGE2)
                     {
                         // This sets the life on the Life entry for the chosen index, not on the
                         // instance just spawned; spawned zombies get life from whatever Life[a]
