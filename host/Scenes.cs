@@ -150,11 +150,7 @@ public static class Scenes
 		// A straggler left on the field, and a trap that takes the helicopter's bullets.
 		Vector3 straggler = new Vector3(8, 0, 25);
 		Make("Straggler", null, straggler, "Zombie").AddComponent<CapsuleCollider>().center = new Vector3(0, 1, 0);
-		GameObject trap = Make("BulletTrap", null, straggler);
-		trap.AddComponent<Bulletdestroyer>();
-		BoxCollider zone = trap.AddComponent<BoxCollider>();
-		zone.isTrigger = true;
-		zone.size = new Vector3(4, 4, 4);
+		Trap(null, straggler, new Vector3(4, 4, 4));
 
 		// The helicopter: its body plays the ending, the gunship under it fires.
 		GameObject body = Make("AH-64D", null, new Vector3(-6, 6, 20));
@@ -180,6 +176,16 @@ public static class Scenes
 		attack.FireOn = true;
 	}
 
+	/// <summary>A trigger that removes the bullets entering it.</summary>
+	static void Trap(Transform parent, Vector3 position, Vector3 size)
+	{
+		GameObject trap = Make("BulletTrap", parent, position);
+		trap.AddComponent<Bulletdestroyer>();
+		BoxCollider zone = trap.AddComponent<BoxCollider>();
+		zone.isTrigger = true;
+		zone.size = size;
+	}
+
 	static GameObject Bullet()
 	{
 		GameObject bullet = Prefab<SphereCollider>("Bullet", "Bullet").gameObject;
@@ -198,13 +204,7 @@ public static class Scenes
 		GameObject target = Make("PlayerTarget", player.transform);
 		// Traps around the player take the bullets that fly off, and back the gaze.
 		foreach (Vector3 side in new[] { Vector3.forward, -Vector3.forward, Vector3.right, -Vector3.right })
-		{
-			GameObject trap = Make("BulletTrap", player.transform, side * 60);
-			trap.AddComponent<Bulletdestroyer>();
-			BoxCollider wall = trap.AddComponent<BoxCollider>();
-			wall.isTrigger = true;
-			wall.size = side.x == 0 ? new Vector3(120, 60, 1) : new Vector3(1, 60, 120);
-		}
+			Trap(player.transform, side * 60, side.x == 0 ? new Vector3(120, 60, 1) : new Vector3(1, 60, 120));
 
 		// The stereo rig: config, face and sensor on the head, EyeCenter turned by the sensor.
 		GameObject head = Make("Head", player.transform, new Vector3(0, 1.6f, 0));
