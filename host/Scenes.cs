@@ -241,7 +241,8 @@ public static class Scenes
 		play.Mission = Make("Mission", hud, new Vector3(0, 0.15f, 0));
 		play.MissionText = Text("MissionText", play.Mission.transform, Vector3.zero, index == 1 ? "Kill 15 Zombies" : "Kill 20 Zombies");
 		play.StageText_Image = Make("StageText_Image", hud, new Vector3(0, 0.05f, 0));
-		play.StageText_Image.AddComponent<MeshRenderer>().material.mainTexture = Resources.Load<Texture>("image/stage/Stage_" + (index * 2 - 1));
+		MeshRenderer banner = play.StageText_Image.AddComponent<MeshRenderer>();
+		if (index > 1) banner.material.mainTexture = Resources.Load<Texture>("image/stage/Stage_" + (index * 2 - 1));
 		Text("GetEnergyText", hud, new Vector3(-0.4f, 0.25f, 0), "+15").gameObject.AddComponent<GetEnergyText>().oriColor = Color.green;
 		Make("HitFade", hud).AddComponent<HitFade>().Hit = new Texture2D(1, 1);
 		GameObject fade2 = Make("HitFade2", hud);
