@@ -24,7 +24,6 @@ namespace UnityEngine
 		protected static T As<T>(object value) => value is T t ? t : typeof(T) == typeof(AndroidJavaObject) && value != null ? (T)(object)new AndroidJavaObject(value) : (T)value;
 
 		public T Call<T>(string methodName, params object[] args) => As<T>(Invoke(methodName, args));
-		public void Call(string methodName, params object[] args) => Invoke(methodName, args);
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

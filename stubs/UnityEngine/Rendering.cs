@@ -156,7 +156,6 @@ namespace UnityEngine
 	{
 		Dictionary<string, bool> parameters = new Dictionary<string, bool>();
 		public void SetTrigger(string name) => parameters[name] = true;
-		public void ResetTrigger(string name) => parameters[name] = false;
 		public bool GetBool(string name) => parameters.TryGetValue(name, out bool v) && v;
 		internal override void Cloned() => parameters = new Dictionary<string, bool>(parameters);
 	}
