@@ -58,9 +58,10 @@ public static class Program
 		PlayManager play = GameObject.Find("GameManager")?.GetComponent<PlayManager>();
 		GunManager guns = GameObject.Find("GunManager")?.GetComponent<GunManager>();
 		if (play == null || guns == null) return text;
-		TextMesh clip = guns.GS == GunState.Pistol ? guns.Pistol.GetComponent<PistolManager>().ClipText : guns.Rifle.GetComponent<RifleManager>().ClipText;
-		TextMesh reserve = guns.GS == GunState.Pistol ? guns.Pistol.GetComponent<PistolManager>().MaxClipText : guns.Rifle.GetComponent<RifleManager>().MaxClipText;
-		return text + " timer=" + play.TimerText.text + " gun=" + guns.GS + " clip=" + clip.text + " " + reserve.text
+		PistolManager pistol = guns.Pistol.GetComponent<PistolManager>();
+		RifleManager rifle = guns.Rifle.GetComponent<RifleManager>();
+		string clip = guns.GS == GunState.Pistol ? pistol.ClipText.text + " " + pistol.MaxClipText.text : rifle.ClipText.text + " " + rifle.MaxClipText.text;
+		return text + " timer=" + play.TimerText.text + " gun=" + guns.GS + " clip=" + clip
 			+ " mission=\"" + play.MissionText.text + "\" zombies=" + Respon.ZombieSpon;
 	}
 }
