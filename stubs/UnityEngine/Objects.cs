@@ -125,7 +125,7 @@ namespace UnityEngine
 		public void SetActive(bool value)
 		{
 			activeSelf = value;
-			if (value && Live) Engine.Awaken(this);
+			if (value) Engine.Awaken(this);
 		}
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -134,7 +134,7 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance(type);
 			c.gameObject = this;
 			components.Add(c);
-			if (Live && !Engine.building) Engine.Awaken(this);
+			Engine.Awaken(this);
 			return c;
 		}
 

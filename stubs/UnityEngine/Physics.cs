@@ -101,7 +101,7 @@ namespace UnityEngine
 		/// <summary>The engine's fixed physics step, over which AddForce acts.</summary>
 		internal const float fixedDeltaTime = 0.02f;
 
-		static IEnumerable<T> LiveComponents<T>(IEnumerable<GameObject> gos) =>
+		internal static IEnumerable<T> LiveComponents<T>(IEnumerable<GameObject> gos) =>
 			gos.Where(g => g.Live).SelectMany(g => g.components.OfType<T>()).ToArray();
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
