@@ -71,7 +71,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void ClearHelicopterFiresUntilNoZombieThenRetryGazeLoadsStageOne()
+	public void ClearHelicopterFiresUntilNoZombieThenRetryGazeLoadsStageOneAndMainGazeTheLauncher()
 	{
 		World.Start("Zombie_CLEAR");
 		World.Run(0.1f);
@@ -92,6 +92,10 @@ public class MenuTests
 		World.Look(0, -20);
 		World.Run(3.5f);
 		Assert.Equal(new[] { "Zombie_CLEAR", "Zombie_GAME1" }, World.Loaded);
+		World.Start("Zombie_CLEAR");
+		World.Look(-30, -20);
+		World.Run(3.1f);
+		Assert.Equal(new[] { "Zombie_CLEAR", "MAIN" }, World.Loaded);
 	}
 
 	[Fact]
