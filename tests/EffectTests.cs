@@ -153,8 +153,8 @@ public class EffectTests
 		World.Run(1);
 		js_Fade_InOut fade = Find<js_Fade_InOut>("Head");
 		Assert.Equal(0.9f, fade.alpha, 3);
-		Assert.Equal(new[] { 0f, 960f }, GUI.drawn.ConvertAll(d => d.position.x));
-		Assert.All(GUI.drawn, d => Assert.Same(fade.fadeOutTexture, d.image));
+		Assert.Equal(new[] { 0f, 960f }, GUI.drawn.FindAll(d => d.image == fade.fadeOutTexture).ConvertAll(d => d.position.x));
+		Assert.Equal(new[] { 0f, 960f }, GUI.drawn.FindAll(d => d.image == Find<HitFade>("HitFade").Hit).ConvertAll(d => d.position.x));
 		Assert.Equal(960f, Find<HitFade2>("HitFade2").Hit.pixelInset.x);
 	}
 
@@ -164,7 +164,7 @@ public class EffectTests
 		Game();
 		World.Frames(29);
 		Color half = Find<HitFade2>("HitFade2").Hit.color;
-		Assert.Equal(62.5f, half.r, 2);
+		Assert.Equal(125 / 255f / 2, half.r, 3);
 		Assert.Equal(0.5f, half.a, 3);
 		HitFade hit = Find<HitFade>("HitFade");
 		World.Run(1);
@@ -178,10 +178,20 @@ public class EffectTests
 		Assert.True(hit.FadeIn_ing);
 		World.Run(0.2f);
 		Assert.False(hit.FadeIn_ing);
-		js_Fade_InOut.beShot = true;
-		World.Frames(1);
+		new GameObject("LateShot").AddComponent<LateShot>();
+		World.Frames(2);
 		Assert.Equal(0.99f - 0.1f / 60, Find<js_Fade_InOut>("Head").alpha, 5);
 		Assert.False(js_Fade_InOut.beShot);
+	}
+
+	/// <summary>Sets beShot once, in an Update that runs after the fade's.</summary>
+	class LateShot : MonoBehaviour
+	{
+		void Update()
+		{
+			js_Fade_InOut.beShot = true;
+			enabled = false;
+		}
 	}
 
 	[Fact]

@@ -103,10 +103,20 @@ public class WeaponTests
 		Assert.Equal(-0.032f, GameObject.Find("LeftEye").transform.localPosition.x, 5);
 		Assert.Equal(0.032f, GameObject.Find("RightEye").transform.localPosition.x, 5);
 		Assert.Equal(0.06f, Graphics.lastBlit.mat.GetVector("_distortionK").y);
+		World.Start("Zombie_GAME1");
+		Application.platform = RuntimePlatform.WindowsEditor;
+		try
+		{
+			World.Find<GVRFace>("Head").ManualHeadRotationForEditorInDeg = new Vector3(0, 30, 0);
+			World.Frames(1);
+			gaze = Quaternion.Euler(0, 30, 0) * Vector3.forward;
+			Assert.True(Vector3.Dot(GameObject.Find("EyeCenter").transform.forward, gaze) > 0.9999f);
+		}
+		finally { Application.platform = RuntimePlatform.Android; }
 	}
 
 	[Fact]
-	public void AimReturnsToStandingOnlyOneSecondOffZombies()
+	public void AimReturnsToStandingOnlyOneSecondOffZombiesOrWithNothingInRange()
 	{
 		World.Start("Zombie_GAME1");
 		World.Run(1.1f);
@@ -121,6 +131,13 @@ public class WeaponTests
 		World.Run(0.2f);
 		Assert.False(Aim.PM.GunFire);
 		Assert.True(Aim.Pistol.animation.IsPlaying("PistolStanding"));
+		z.transform.position = new Vector3(0, 0, 5);
+		World.Run(0.3f);
+		Assert.True(Aim.PM.GunFire);
+		World.Look(0, 80);
+		World.Run(1.1f);
+		Assert.Equal("crossline_green", Crossline);
+		Assert.False(Aim.PM.GunFire);
 	}
 
 	[Fact]
@@ -270,9 +287,9 @@ public class WeaponTests
 		Assert.Equal(0, Yaw(), 3);
 		World.Look(30, 0);
 		World.Frames(1);
-		// 10 degrees times the Gaussian weights of the two newest of five samples
-		Assert.Equal(4.435f, Yaw(), 0.005f);
-		World.Frames(2);
+		// 10 degrees times the Gaussian weight of the newest of five samples, one read a frame
+		Assert.Equal(2.643f, Yaw(), 0.005f);
+		World.Frames(4);
 		Assert.Equal(10, Yaw(), 3);
 	}
 

@@ -10,10 +10,11 @@ namespace zombiehunter
 		public TextMesh GameRetry;
 		public GameObject loadView;
 		
-		
+		public bool onoff;
 		// Use this for initialization
 		void Start () {
 			times=0.0f;
+			onoff=true;
 		}
 		
 		// Update is called once per frame
@@ -32,7 +33,7 @@ namespace zombiehunter
 				{
 					//视线覆盖时变红
 					GameMain.color = Color.red;
-					if(times > 3.0f)
+					if(times > 3.0f && onoff)
 					{
 						//使用协程异步的载入场景
 						StartCoroutine("mainScene");
@@ -57,7 +58,7 @@ namespace zombiehunter
 				else if(hit.collider.gameObject.name == "Retry")
 				{
 					GameRetry.color = Color.red;
-					if(times > 3.0f)
+					if(times > 3.0f && onoff)
 					{
 						StartCoroutine("retryScene");
 					}
@@ -81,6 +82,7 @@ namespace zombiehunter
 		/// </summary>
 		IEnumerator retryScene()
 		{
+			onoff=false;
 			AsyncOperation async;
 			async = Application.LoadLevelAsync(1);
 			loadView.SetActive(true);
@@ -89,6 +91,7 @@ namespace zombiehunter
 		
 		IEnumerator mainScene()
 		{
+			onoff=false;
 			AsyncOperation async;
 			async = Application.LoadLevelAsync("Main");
 			loadView.SetActive(true);

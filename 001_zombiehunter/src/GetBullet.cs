@@ -77,6 +77,7 @@ namespace zombiehunter
 					// idx rises once per Update, so playback speed follows the frame rate. Past
 					// the last texture the image holds until idx reaches 40, and then the object
 					// is removed at once.
+					Destroy(renderer.material);
 					DestroyImmediate(gameObject);
 				}
 				

@@ -76,6 +76,7 @@ namespace zombiehunter
 				{
 					// Each Update advances one frame. The last image holds until idx reaches 40,
 					// then the object is destroyed immediately.
+					Destroy(renderer.material);
 					DestroyImmediate(gameObject);
 				}
 				

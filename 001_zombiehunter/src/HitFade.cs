@@ -16,7 +16,7 @@ namespace zombiehunter
 		
 		public float alpha = 1.0f;
 		
-		void Start()
+		void OnGUI()
 		{
 			// 创建一个覆盖半个屏幕的矩形
 			GUI.DrawTexture(new Rect(0, 0, Screen.width / 2, Screen.height), Hit);

@@ -28,7 +28,7 @@ namespace zombiehunter
 				// Color.Lerp clamps its factor to 0..1, so the colour holds at its end value once
 				// _time passes the phase length. With FadeIn_Time 1 and _time 0.5, alpha is
 				// Fade_Max * 0.5.
-				Hit.color = Color.Lerp(new Color(125, 125, 125, Fade_Max), new Color(0, 0, 0, 0), _time / FadeIn_Time);
+				Hit.color = Color.Lerp(new Color(125/255f, 125/255f, 125/255f, Fade_Max), new Color(0, 0, 0, 0), _time / FadeIn_Time);
 			}
 			
 			if(FadeOut_ing)

@@ -47,7 +47,7 @@ namespace zombiehunter
 				else if(hit.collider.name == "Exit")
 				{
 					GameExit.color = Color.red;
-					if(times > 1.0f)
+					if(times > 1.0f && onoff)
 					{
 						StartCoroutine(NewScene("MAIN"));
 					}

@@ -47,9 +47,10 @@ namespace zombiehunter
             RaycastHit Hit;
 
 
-            if (Physics.Raycast(raycast_start.position, transform.forward, out Hit, range))
+            // Nothing in range counts as off zombies, so the idle countdown runs then as well.
+            bool seen = Physics.Raycast(raycast_start.position, transform.forward, out Hit, range);
             {
-                if (Hit.collider.gameObject.tag == "Zombie")
+                if (seen && Hit.collider.gameObject.tag == "Zombie")
                 {
 
                     // Looking at a zombie resets the idle countdown, so the gun stays in aim until
@@ -88,7 +89,7 @@ namespace zombiehunter
 
                     
                 }//if
-                else if (Hit.collider.gameObject.tag != "Zombie" && Hit.collider.gameObject.tag != "Bullet")
+                else if (!seen || Hit.collider.gameObject.tag != "Zombie" && Hit.collider.gameObject.tag != "Bullet")
                 {
 
                     crossline.renderer.material.mainTexture = Resources.Load<Texture>("image/crossline/crossline_green");
@@ -140,7 +141,7 @@ namespace zombiehunter
 
                 // Pickups are taken by looking at them within range; the rifle pickup switches
                 // from pistol to rifle with a full clip and adds 60 reserve, capped at 999.
-                if (Hit.collider.gameObject.tag == "M4A1")
+                if (seen && Hit.collider.gameObject.tag == "M4A1")
                 {
                     if (GM.GS == GunState.Pistol)
                     {
@@ -165,7 +166,7 @@ namespace zombiehunter
                     Destroy(Hit.collider.gameObject);
 
                 }
-                else if (Hit.collider.gameObject.tag == "BulletBox")
+                else if (seen && Hit.collider.gameObject.tag == "BulletBox")
                 {
 					// Ammo boxes are only taken while holding the rifle; with the pistol they stay
 					// in the world.
@@ -183,7 +184,7 @@ namespace zombiehunter
                         Destroy(Hit.collider.gameObject);
                     }
                 }
-                else if (Hit.collider.gameObject.tag == "MedicBox")
+                else if (seen && Hit.collider.gameObject.tag == "MedicBox")
                 {
                     // A medkit gives 15 HP capped at 100, e.g. 92 becomes 100.
                     PlayManager.HP += 15;

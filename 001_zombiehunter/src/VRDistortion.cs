@@ -116,4 +116,11 @@ public class VRDistortion : MonoBehaviour
 		// A null destination blits to the screen.
 		Graphics.Blit(this.cameraTexture, null, this.material);
 	}
+
+	private void OnDestroy()
+	{
+		// The texture and the material made in Start go with this eye.
+		Object.Destroy(this.cameraTexture);
+		Object.Destroy(this.material);
+	}
 }

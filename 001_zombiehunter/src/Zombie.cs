@@ -98,6 +98,8 @@ namespace zombiehunter
 
             }
 
+            Attack = false;
+
             // Within 3.5 units the zombie turns to face the player and hits for 5 HP every 2.4 s;
             // Att starts at 0, so the first hit comes at once.
             if (distanse <= 3.5f && ZombieLife > 0)

@@ -65,4 +65,10 @@ public class GVREye : MonoBehaviour
 		if (material != null)
 			Graphics.Blit(afterDistortionTexture, null, material);
 	}
+
+	public virtual void OnDestroy ()
+	{
+		// The render texture made in Start goes with this eye.
+		Destroy(CameraTexture);
+	}
 }

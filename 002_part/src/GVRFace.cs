@@ -114,11 +114,11 @@ public class GVRFace : MonoBehaviour
 
     public virtual Quaternion GetSensorDirection ()
     {
-		Quaternion Headpose = sensor.GetOrientation();
-		Quaternion FacePose = sensor.GetOrientation();
+		Quaternion Headpose = Application.platform == RuntimePlatform.WindowsEditor ? Quaternion.identity : sensor.GetOrientation();
+		Quaternion FacePose = Headpose;
 		
-		// In the Windows editor, the inspector angle replaces the sensor pose. The sensor is still
-		// queried.
+		// In the Windows editor, the inspector angle replaces the sensor pose. The sensor, which
+		// is reached only on the phone, is not queried there; elsewhere it is read once a frame.
 		if (Application.platform == RuntimePlatform.WindowsEditor)
     	{
 			// EulerAngles takes radians, hence the conversion from the degree field.

@@ -16,8 +16,9 @@ public class js_Fade_InOut : MonoBehaviour
 	
 	public virtual void OnGUI ()
 	{
-	    // fadeSpeed is alpha per second. At 0.1, a full fade takes 10 seconds.
-	    alpha += fadeDir * fadeSpeed * Time.deltaTime;
+	    // fadeSpeed is alpha per second. At 0.1, a full fade takes 10 seconds. OnGUI runs for each
+	    // GUI event, so alpha moves on the repaint alone, once a frame.
+	    if (Event.current.type == EventType.Repaint) alpha += fadeDir * fadeSpeed * Time.deltaTime;
 	    alpha = Mathf.Clamp01(alpha);
 	    
 	    Color guiColor = GUI.color;
@@ -28,8 +29,6 @@ public class js_Fade_InOut : MonoBehaviour
 	    // One quad per half, so the fade covers both eyes equally.
 	    GUI.DrawTexture(new Rect(0, 0, Screen.width / 2, Screen.height), fadeOutTexture);
 	    GUI.DrawTexture(new Rect(Screen.width / 2, 0, Screen.width/2, Screen.height), fadeOutTexture);
-	    // Reset after drawing, so one beShot triggers a single restart in Update.
-	    js_Fade_InOut.beShot = false;
 	}
 	
 	public virtual void fadeIn ()
@@ -49,6 +48,8 @@ public class js_Fade_InOut : MonoBehaviour
 	        // Jumps nearly opaque and then fades back in.
 	        alpha = 0.99f;
 	        fadeIn();
+	        // Reset once read, so one beShot triggers a single restart.
+	        js_Fade_InOut.beShot = false;
 	    }
 	}
 	

@@ -1,5 +1,6 @@
 // Stand-in of the Unity engine's bridge to Java (AndroidJavaClass, AndroidJavaObject): a Java
-// class is the C# class of the same full name in this stand-in, called by reflection.
+// class is the C# class of the same full name in this stand-in, called by reflection; off Android there
+// is no Java to reach.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -30,6 +31,7 @@ namespace UnityEngine
 	{
 		public AndroidJavaClass(string className)
 		{
+			if (Application.platform != RuntimePlatform.Android) throw new Exception("JNI: there is no Java VM off Android");
 			type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).FirstOrDefault(t => t != null)
 				?? throw new Exception($"java.lang.ClassNotFoundException: {className}");
 		}

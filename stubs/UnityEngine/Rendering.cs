@@ -81,7 +81,20 @@ namespace UnityEngine
 		public static int depth;
 		/// <summary>What this frame's OnGUI drew.</summary>
 		public static readonly List<(Rect position, Texture image)> drawn = new List<(Rect, Texture)>();
-		public static void DrawTexture(Rect position, Texture image) => drawn.Add((position, image));
+		public static void DrawTexture(Rect position, Texture image)
+		{
+			if (Event.current == null) throw new System.ArgumentException("You can only call GUI functions from inside OnGUI.");
+			if (Event.current.type == EventType.Repaint) drawn.Add((position, image));
+		}
+	}
+
+	public enum EventType { Repaint = 7, Layout = 8 }
+
+	/// <summary>The GUI event that OnGUI is called for: each frame a layout pass, then a repaint that draws.</summary>
+	public class Event
+	{
+		public static Event current { get; internal set; }
+		public EventType type { get; internal set; }
 	}
 
 	public class Camera : Behaviour
