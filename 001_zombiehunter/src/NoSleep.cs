@@ -6,8 +6,8 @@ namespace zombiehunter
 	{
 		private void Start()
 		{
-			// -1 is SleepTimeout.NeverSleep. Unlike SettingsScript, this applies unconditionally.
-			Screen.sleepTimeout = -1;
+			// Unlike SettingsScript, this applies unconditionally.
+			Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		}
 
 		private void Update()

@@ -8,9 +8,8 @@ public class SettingsScript : MonoBehaviour
 	{
 		if (this.screenNeverSleep)
 		{
-			// -1 is SleepTimeout.NeverSleep. When the flag is off, the system timeout is left
-			// untouched.
-			Screen.sleepTimeout = -1;
+			// When the flag is off, the system timeout is left untouched.
+			Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		}
 	}
 }

@@ -38,8 +38,8 @@ public class GVRFace : MonoBehaviour
 
     public virtual void Start ()
     {
-        // A negative timeout keeps the screen from dimming while the phone sits in the viewer.
-        Screen.sleepTimeout = (-1);
+        // Keeps the screen from dimming while the phone sits in the viewer.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         Camera[] stereoEyes = null;
         stereoEyes = gameObject.GetComponentsInChildren<Camera>() as Camera[];
