@@ -19,28 +19,28 @@ public class VRDistortion : MonoBehaviour
 		// jc is static and reassigned by each eye's Start. Both point at the same Java class.
 		VRDistortion.jc = new AndroidJavaClass("net.unity.vr.fxvrsdk.vrdistortion.VRDistortion");
 		this.material = new Material(Shader.Find("Custom/VRShader"));
-		float num = VRDistortion.DistortionOffset();
-		float num2 = 1f;
+		float offset = VRDistortion.DistortionOffset();
+		float baseLine = 1f;
 		// For the right eye, the baseline is 0 and the offset is mirrored, so the two lens centres
 		// sit symmetric about 0.5.
 		if (!this.left)
 		{
-			num2 = 0f;
-			num *= -1f;
+			baseLine = 0f;
+			offset *= -1f;
 		}
-		Vector2 lensCenter = new Vector2(0.5f + num, 0.5f);
+		Vector2 lensCenter = new Vector2(0.5f + offset, 0.5f);
 		Vector2 scale = new Vector2(0.5f * VRDistortion.DistortionScale(), 0.5f * VRDistortion.DistortionScale() * VRDistortion.Aspect());
 		// This is the reciprocal of scale without the distortion factor: 0.5 becomes 2, and
 		// 0.5·aspect becomes 2/aspect.
 		Vector2 scaleInverse = new Vector2(2f, 2f / VRDistortion.Aspect());
 		// Clip space spans twice the 0..1 texture range, so the shift is 2× offset. For example,
 		// an offset of 0.05 gives a clip shift of 0.1.
-		Matrix4x4 lhs = new Matrix4x4
+		Matrix4x4 shift = new Matrix4x4
 		{
 			m00 = 1f,
 			m01 = 0f,
 			m02 = 0f,
-			m03 = num * 2f,
+			m03 = offset * 2f,
 			m10 = 0f,
 			m11 = 1f,
 			m12 = 0f,
@@ -56,17 +56,17 @@ public class VRDistortion : MonoBehaviour
 		};
 		// Pre-multiplying applies the shift after projection. Running this again would stack a
 		// second shift.
-		base.GetComponent <Camera>().projectionMatrix = lhs * base.GetComponent <Camera>().projectionMatrix;
+		base.GetComponent <Camera>().projectionMatrix = shift * base.GetComponent <Camera>().projectionMatrix;
 		this.material.SetFloat("K0", VRDistortion.K0());
 		this.material.SetFloat("K1", VRDistortion.K1());
 		this.material.SetFloat("K2", VRDistortion.K2());
 		this.material.SetVector("LensCenter", lensCenter);
 		this.material.SetVector("Scale", scale);
 		this.material.SetVector("ScaleInverse", scaleInverse);
-		this.material.SetFloat("BaseLine", num2);
+		this.material.SetFloat("BaseLine", baseLine);
 		this.material.SetFloat("ScreenSizeScale", VRDistortion.ScreenSizeScale());
 		// A fixed 1024 square with a 16-bit depth buffer, used whatever the screen size.
-		this.cameraTexture = new RenderTexture(1024, 1024, 0x10, RenderTextureFormat.RGB565);
+		this.cameraTexture = new RenderTexture(1024, 1024, 16, RenderTextureFormat.RGB565);
 	}
 
 	private static float K0()
