@@ -51,19 +51,12 @@ public class GVREye : MonoBehaviour
 	public virtual void OnPostRender ()
 	{
 		//Distortion Applied
-		bool hitboolcomp = true;
-
-		// Set the texture after the distortion shader, if the hmd is used
-		RenderTexture afterDistortionTexture = null;
-		if (CameraTexture != null)
-			afterDistortionTexture = CameraTexture;
-
 		// Set the material for the distortion 
-		if (GVRStereoConfig.LensCorrection == hitboolcomp)
+		if (GVRStereoConfig.LensCorrection)
 			material = distortion_script.GetMaterial();
 
 		if (material != null)
-			Graphics.Blit(afterDistortionTexture, null, material);
+			Graphics.Blit(CameraTexture, null, material);
 	}
 
 	public virtual void OnDestroy ()

@@ -41,14 +41,13 @@ public class GVRFace : MonoBehaviour
         // Keeps the screen from dimming while the phone sits in the viewer.
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
-        Camera[] stereoEyes = null;
-        stereoEyes = gameObject.GetComponentsInChildren<Camera>() as Camera[];
-        foreach (Camera temp in stereoEyes)
+        Camera[] stereoEyes = gameObject.GetComponentsInChildren<Camera>();
+        foreach (Camera eye in stereoEyes)
         {
-            if (temp.name == "LeftEye") 
-              	LeftEye = temp;
-            if (temp.name == "RightEye")
-              	RightEye = temp;
+            if (eye.name == "LeftEye") 
+              	LeftEye = eye;
+            if (eye.name == "RightEye")
+              	RightEye = eye;
         }
 
         if (LeftEye == null || RightEye == null)
@@ -124,10 +123,8 @@ public class GVRFace : MonoBehaviour
 			// EulerAngles takes radians, hence the conversion from the degree field.
 			FacePose = Quaternion.EulerAngles(ManualHeadRotationForEditorInDeg*Mathf.Deg2Rad);
 		}
-		Vector3 vec3 = new Vector3();
-		vec3 = Vector3.forward;
 		Quaternion quat = new Quaternion();
-		quat.SetLookRotation(vec3);
+		quat.SetLookRotation(Vector3.forward);
 		return FacePose * quat;
     }
     /// <summary>
@@ -137,7 +134,7 @@ public class GVRFace : MonoBehaviour
 	/// <param name="pos">Position.</param>
 	public virtual void UpdateEyeTransform (Camera eye,Vector3 pos)
 	{
-    	eye.transform.localPosition = (pos);
+    	eye.transform.localPosition = pos;
 	}
 
 
@@ -149,7 +146,7 @@ public class GVRFace : MonoBehaviour
 	public virtual void SetEyeParameters (Camera eye,float projectionOffset)
 	{
     	eye.fov = GVRStereoConfig.YFov;
-    	eye.aspect = (GVRStereoConfig.Aspect);
+    	eye.aspect = GVRStereoConfig.Aspect;
 
     	GVRDistortion distortion = (GVRDistortion)eye.GetComponent("GVRDistortion");
     	distortion.LensCenter.x = 0.5f + projectionOffset;

@@ -43,8 +43,7 @@ public class js_Fade_InOut : MonoBehaviour
 	
 	public virtual void Update ()
 	{
-	    bool hitboolcomp = (js_Fade_InOut.beShot == true);
-	    if (hitboolcomp) {
+	    if (js_Fade_InOut.beShot) {
 	        // Jumps nearly opaque and then fades back in.
 	        alpha = 0.99f;
 	        fadeIn();
