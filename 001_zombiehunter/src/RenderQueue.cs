@@ -18,7 +18,7 @@ namespace zombiehunter
 			Layer6
 		}
 
-		public RenderQueue.RenderQueueLayer ObejctRQ;
+		public RenderQueueLayer ObejctRQ;
 
 		private void Start()
 		{
